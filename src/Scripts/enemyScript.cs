@@ -131,7 +131,7 @@ public class enemyScript : MonoBehaviour
 		isAttacking = stateInfo.IsName("Base Layer.Attack 1") || stateInfo.IsName("Base Layer.Jump Attack 1") || stateInfo.IsName("Base Layer.Running Attack 1") || stateInfo.IsName("Base Layer.Crouch Attack");
 		isJumping = stateInfo.IsName("Base Layer.Running Jump 1") || stateInfo.IsName("Base Layer.Jump 1") || stateInfo.IsName("Base Layer.Jump Attack 1");
 		isCasting = stateInfo.IsName("Base Layer.Cast 1") || stateInfo.IsName("Base Layer.Cast 2") || stateInfo.IsName("Base Layer.Power Up");
-		isBlocking = stateInfo.IsName("Base Layer.Block Hit Crouch") || stateInfo.IsName("Base Layer.Block Hit");
+		isBlocking = isBlocking || stateInfo.IsName("Base Layer.Block Hit Crouch") || stateInfo.IsName("Base Layer.Block Hit");
 		isBeingHit = stateInfo.IsName("Base Layer.Get Hit") || stateInfo.IsName("Base Layer.Crouch Get Hit");
 		isIdle = stateInfo.IsName("Base Layer.Idle") || stateInfo.IsName("Base Layer.Crouch Idle");
 		isDying = stateInfo.IsName("Base Layer.Die");
