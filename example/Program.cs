@@ -70,6 +70,8 @@ public static class Program
 		GameObject enemy = GameObject.Find("Enemy"), player = GameObject.Find("Player");
 		enemyScript script = (enemyScript)enemy.GetComponent(typeof(enemyScript));
 		playerStats stats = (playerStats)player.GetComponent(typeof(playerStats));
+		PlayerMovement movement = (PlayerMovement)player.GetComponent(typeof(PlayerMovement));
+		gameControl control = (gameControl)player.GetComponent(typeof(gameControl));
 		lightControl light = (lightControl)GameObject.Find("Light Control").GetComponent(typeof(lightControl));
 		Camera[] cameras = { light.mainCameraDay, light.mainCameraSunset, light.mainCameraNight };
 		Transform layer = GameObject.Find("Parallax Layer").transform;
@@ -79,8 +81,7 @@ public static class Program
 			Host.PlayFrame(0.02f, line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
 			Console.WriteLine($"frame {frame}: enemy x {enemy.transform.position.x:0.00} {script.enemyAnimator.state} hp {script.hitPoints}"
 				+ $" pattern {script.curAttackPattern} step {script.patternStep} | player hp {stats.hitPoints}"
-				+ $" dead {((PlayerMovement)player.GetComponent(typeof(PlayerMovement))).isDead}"
-				+ $" bar {((gameControl)player.GetComponent(typeof(gameControl))).updateStatusBar}"
+				+ $" dead {movement.isDead} bar {control.updateStatusBar}"
 				+ $" | camera {string.Join(",", cameras.Where(c => c.gameObject.activeSelf).Select(c => c.gameObject.name))}"
 				+ $" | parallax x {layer.position.x:0.00}");
 		}
