@@ -162,9 +162,11 @@ public class JobTests
 		enemy.isBlocking = true;
 		enemy.GotHit(10f);
 		Assert.Equal(45f, enemy.hitPoints);
+		Assert.Equal(2f, enemy.rigidbody2D.velocity.x, 4);
 		enemy.isBlocking = false;
 		enemy.GotHit(10f);
 		Assert.Equal(35f, enemy.hitPoints);
+		Assert.Equal(6f, enemy.rigidbody2D.velocity.x, 4);
 		Assert.False(enemy.isDead);
 		enemy.GotHit(40f);
 		Assert.True(enemy.isDead);

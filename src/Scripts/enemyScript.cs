@@ -817,12 +817,12 @@ public class enemyScript : MonoBehaviour
 			this.rigidbody2D.isKinematic = false;
 			if (isBlocking)
 			{
-				this.rigidbody2D.AddForce(-Vector3.forward * wasHitForceBlocked);
+				this.rigidbody2D.AddForce(-this.transform.forward * wasHitForceBlocked);
 				hitPoints = (hitPoints - (damage / 2));
 			}
 			if (!(isBlocking))
 			{
-				this.rigidbody2D.AddForce(-Vector3.forward * wasHitForce);
+				this.rigidbody2D.AddForce(-this.transform.forward * wasHitForce);
 				hitPoints = (hitPoints - damage);
 			}
 			if ((hitPoints <= 0))
