@@ -235,9 +235,9 @@ public class enemyScript : MonoBehaviour
 		}
 	}
 	
-	public virtual void AttackPattern(object attackPattern)
+	public virtual void AttackPattern(int attackPattern)
 	{
-		if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(attackPattern, 1))
+		if (attackPattern == 1)
 		{
 			attackCooldown = 1f;
 			if (patternStep == 0)
@@ -266,7 +266,7 @@ public class enemyScript : MonoBehaviour
 				}
 			}
 		}
-		if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(attackPattern, 2))
+		if (attackPattern == 2)
 		{
 			attackCooldown = 0.1f;
 			if (patternStep == 0)
@@ -302,7 +302,7 @@ public class enemyScript : MonoBehaviour
 				}
 			}
 		}
-		if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(attackPattern, 3))
+		if (attackPattern == 3)
 		{
 			attackCooldown = 0.1f;
 			if (patternStep == 0)
@@ -331,7 +331,7 @@ public class enemyScript : MonoBehaviour
 				}
 			}
 		}
-		if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(attackPattern, 4))
+		if (attackPattern == 4)
 		{
 			attackCooldown = 2f;
 			if (patternStep == 0)
@@ -374,7 +374,7 @@ public class enemyScript : MonoBehaviour
 				}
 			}
 		}
-		if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(attackPattern, 5))
+		if (attackPattern == 5)
 		{
 			attackCooldown = 0.5f;
 			if (patternStep == 0)
@@ -403,7 +403,7 @@ public class enemyScript : MonoBehaviour
 				}
 			}
 		}
-		if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(attackPattern, 6))
+		if (attackPattern == 6)
 		{
 			attackCooldown = 0.5f;
 			if (patternStep == 0)
