@@ -751,16 +751,14 @@ public class enemyScript : MonoBehaviour
 	public virtual void Attack(string attackInfo)
 	{
 		print("Enemy Attack: " + attackInfo);
-		float sightLens;
-		sightLens = 6;
+		float sightLens = 6;
 		var beamStart = this.transform.position;
 		beamStart.y = (this.transform.position.y + 4);
 		var beamEnd = this.transform.position;
 		beamEnd.x = (this.transform.position.x + (this.transform.forward.x * sightLens));
 		beamEnd.y = (this.transform.position.y + 4);
 		Debug.DrawLine(beamStart, beamEnd, Color.red, 3f);
-		RaycastHit2D[] playerHit = null;
-		playerHit = Physics2D.LinecastAll(beamStart, beamEnd, (1 << (LayerMask.NameToLayer("Player"))));
+		RaycastHit2D[] playerHit = Physics2D.LinecastAll(beamStart, beamEnd, (1 << (LayerMask.NameToLayer("Player"))));
 		for( int i = 0; i < playerHit.Length; i++ ) {
 			var hit = playerHit[i];
 			((PlayerMovement)hit.collider.gameObject.GetComponent(typeof(PlayerMovement))).GotHit(1f);
@@ -905,10 +903,9 @@ public class enemyScript : MonoBehaviour
 			{
 				isTurning = false;
 				turnTimer = 0;
-				float temp1 = newTurnAngle;
-				Vector3 tempVectorBE = this.transform.eulerAngles;
-				tempVectorBE.y = temp1;
-				this.transform.eulerAngles = tempVectorBE;
+				Vector3 turnedAngles = this.transform.eulerAngles;
+				turnedAngles.y = newTurnAngle;
+				this.transform.eulerAngles = turnedAngles;
 			}
 		}
 	}

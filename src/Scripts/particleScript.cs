@@ -53,8 +53,7 @@ public class particleScript : MonoBehaviour
 		var beamStart = this.transform.position;
 		var beamEnd = this.transform.position + (this.transform.forward * 40f);
 		Debug.DrawLine(beamStart, beamEnd, Color.yellow, 40f);
-		RaycastHit2D[] enemiesHit = null;
-		enemiesHit = Physics2D.LinecastAll(beamStart, beamEnd, (1 << (LayerMask.NameToLayer("Enemies"))));
+		RaycastHit2D[] enemiesHit = Physics2D.LinecastAll(beamStart, beamEnd, (1 << (LayerMask.NameToLayer("Enemies"))));
 		for( int i = 0; i < enemiesHit.Length; i++ ) {
 			var hit = enemiesHit[i];
 			((enemyScript)hit.collider.gameObject.GetComponent(typeof(enemyScript))).SeeParticle(this.gameObject);
@@ -67,8 +66,7 @@ public class particleScript : MonoBehaviour
 		{
 			Instantiate(deathParticle, this.transform.position, Quaternion.identity);
 		}
-		GameObject suicide = this.gameObject;
-		Destroy(suicide);
+		Destroy(this.gameObject);
 	}
 	
 	public virtual void OnTriggerEnter2D(Collider2D other)
