@@ -78,7 +78,7 @@ public class enemyScript : MonoBehaviour
 		this.patternStep = 0;
 		this.patternTimer = 0f;
 		this.attackStep = 0;
-		this.desiredSpot = new Vector3(0f, 0f, 0f);
+		this.desiredSpot = Vector3.zero;
 		this.isDead = false;
 		this.isAttacking = false;
 		this.isJumping = false;
@@ -628,7 +628,7 @@ public class enemyScript : MonoBehaviour
 	
 	public virtual void PatternRunFromPlayer(int nextStep, float distanceMin, float distanceMax)
 	{
-		if (desiredSpot == new Vector3(0f, 0f, 0f))
+		if (desiredSpot == Vector3.zero)
 		{
 			var distance = UnityEngine.Random.Range(distanceMin, distanceMax);
 			desiredSpot = (this.transform.position + ((-this.transform.forward) * distance));
@@ -737,7 +737,7 @@ public class enemyScript : MonoBehaviour
 		curAttackPattern = 0;
 		this.inAttackPattern = false;
 		this.attackTimer = this.attackCooldown;
-		desiredSpot = new Vector3(0, 0, 0);
+		desiredSpot = Vector3.zero;
 	}
 	
 	public virtual void ManageTimers()
