@@ -5,15 +5,15 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of ../shared/JOBS.md, through the example's scene, then the rules that the jobs rest on.
-public class JobTests
+// Plays the example's scene: what each script does in it, then the rules that this rests on.
+public class SceneTests
 {
 	const float Frame = 0.02f;
 	readonly enemyScript enemy;
 	readonly Animator animator;
 	readonly playerStats stats;
 
-	public JobTests()
+	public SceneTests()
 	{
 		Program.BuildScene(TimeOfDayState.Daytime);
 		enemy = Get<enemyScript>("Enemy");
